@@ -1,0 +1,80 @@
+using Immersv;
+using UnityEngine;
+
+/// <summary>
+/// Wraps the ad SDK. Init runs once, and a successful init loads the first ad.
+/// </summary>
+public static class SDKExample
+{
+
+    
+    public const string APP_ID = "YOUR_APP_ID";
+    public const string PLACEMENT_ID = "YOUR_PLACEMENT_ID"; 
+
+    public static bool aper;
+    public static bool shouldStartAd = false;
+    public static void PrepareSDK()
+    {
+        Debug.Log("FunctionCAlled");
+        ImmersvSDK.OnInitSuccess += () =>
+        {
+
+            Debug.Log("Initialized");
+            ImmersvSDK.Ads.OnAdReady += () =>
+            {
+                // Both flags are reset whenever a fresh ad becomes ready.
+                aper = false;
+
+                shouldStartAd = false;
+
+                Debug.Log("ad is ready");
+            };
+			ImmersvSDK.Ads.OnAdComplete += result =>
+			{
+				
+					shouldStartAd = true;
+				
+               
+			};
+            ImmersvSDK.Ads.LoadAd(PLACEMENT_ID);
+        };
+
+        //Initialize must be called before using any SDKFunctions
+        ImmersvSDK.Init(APP_ID);
+
+       
+    }
+
+    public static void ShowAd()
+    {
+		Debug.Log("ShowadFunctioncalled");
+        // Does nothing until the SDK has initialized.
+        if (!ImmersvSDK.IsInit)
+        {
+            return;
+        }
+
+        if (ImmersvSDK.Ads.IsAdReady)
+        {
+            //show ad
+            ImmersvSDK.Ads.StartAd();
+        }
+        else
+        {
+            //load ad
+            shouldStartAd = true;
+            // With no ad ready, a load is requested and shouldStartAd marks a pending start.
+            ImmersvSDK.Ads.LoadAd(PLACEMENT_ID);
+           
+        }
+
+		ImmersvSDK.Ads.OnAdComplete += result =>
+		{
+			// aper is set to true after a shown ad completes, and a replacement ad is then loaded.
+			aper = true;
+            ImmersvSDK.Ads.LoadAd(PLACEMENT_ID);
+		};
+    }
+
+
+}
