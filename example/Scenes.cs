@@ -208,6 +208,6 @@ public static class Scenes
         Solid("BottlesTop", group, 0f, 0.1f, 0f, "Untagged", 0.4f, piece, true);
         Transform window = Make("Window", null, -1.5f, 3.5f, 10f).transform;
         Solid("Glass", window, 0f, 0f, 0f, "Glass", 0.4f, new Vector3(1f, 1f, 0.02f), true);
-        Solid("Wall", null, 0f, 1.6f, 20f, "Untagged", 0.7f, new Vector3(40f, 10f, 1f));
+        Solid("Wall", null, 0f, 6f, 20f, "Untagged", 0.7f, new Vector3(40f, 12f, 1f));
     }
 }
