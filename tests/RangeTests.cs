@@ -82,7 +82,7 @@ public class RangeTests
     public void Bullet_goes_back_to_the_pool_after_3_to_4_s_and_is_reused_and_scores_again()
     {
         Play.Range();
-        Play.Shoot("BottlePiece");
+        Play.Shoot("OneUpTarget");
         GameObject bullet = Play.Named("Bullet(Clone)").Single();
         Engine.Run(2.4f);
         Assert.True(bullet.activeSelf);
@@ -91,7 +91,8 @@ public class RangeTests
 
         Play.Shoot("Target");
         Assert.Same(bullet, Play.Named("Bullet(Clone)").Single());
-        Assert.Equal(40, Play.Score);
+        Assert.Equal(20, Play.Score);
+        Assert.Single(Play.Named("WoodHole(Clone)"));
     }
 
     [Fact]
