@@ -145,14 +145,8 @@ namespace UnityEngine
         }
 
         // Calls a message such as "Update" when the script declares it.
-        internal void Send(string message)
-        {
-            for (Type t = GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
-                if (m != null) { m.Invoke(this, null); return; }
-            }
-        }
+        internal void Send(string message) =>
+            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(this, null);
 
         public Coroutine StartCoroutine(string methodName)
         {

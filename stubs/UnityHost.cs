@@ -101,7 +101,6 @@ namespace UnityEngine
                 if (entry.obj.destroyed) continue;
                 if (entry.obj is GameObject g) Kill(g);
                 else if (entry.obj is Component c) { c.gameObject.components.Remove(c); c.OnDestroyed(); }
-                else entry.obj.OnDestroyed();
             }
             GvrViewer.Instance.Triggered = false;
             if (pendingAsync >= 0) { pendingScene = pendingAsync; pendingAsync = -1; }
