@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            GameObject source = GameObjectOf(original);
             GameObject copy = source.Copy(null);
             Engine.Wake(copy);
             if (original is GameObject) return copy as T;
@@ -37,7 +37,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform t = (copy as GameObject)?.transform ?? (copy as Component).transform;
+            Transform t = GameObjectOf(copy).transform;
             t.position = position;
             t.rotation = rotation;
             return copy;
@@ -45,8 +45,9 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f) => Engine.destroyQueue.Add((obj, Time.time + t));
 
-        public static void DontDestroyOnLoad(Object target) =>
-            ((target as GameObject)?.transform ?? (target as Component).transform).root.gameObject.kept = true;
+        public static void DontDestroyOnLoad(Object target) => GameObjectOf(target).transform.root.gameObject.kept = true;
+
+        static GameObject GameObjectOf(Object obj) => obj as GameObject ?? ((Component)obj).gameObject;
 
         public static Object[] FindObjectsOfType(Type type) =>
             Engine.Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();

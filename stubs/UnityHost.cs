@@ -102,6 +102,7 @@ namespace UnityEngine
                 if (entry.obj is GameObject g) Kill(g);
                 else if (entry.obj is Component c) { c.gameObject.components.Remove(c); c.OnDestroyed(); }
             }
+            objects.RemoveAll(g => g.destroyed);
             GvrViewer.Instance.Triggered = false;
             if (pendingAsync >= 0) { pendingScene = pendingAsync; pendingAsync = -1; }
             else if (pendingScene >= 0)
