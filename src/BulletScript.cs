@@ -181,6 +181,7 @@ public class BulletScript : MonoBehaviour
 
             if (Hit.collider.material.staticFriction == .4f && isPushed == false)
             {
+                isPushed = true;
                 if (Hit.transform.tag == "Glass")
                 {
                     glasshitGO = Instantiate(GlassHit, Hit.point - Hit.normal * -0.0005f, rotation) as Transform;
@@ -280,8 +281,9 @@ public class BulletScript : MonoBehaviour
             yield return new WaitForSeconds(1f);
 
             // Checked once per scaled second, so a bullet lives between LifeTime and LifeTime + 1
-            // seconds (3 to 4 by default).
-            if (-spawnTime + Time.time > LifeTime)
+            // seconds (3 to 4 by default), and on while the slow motion it started runs, since
+            // its FixedUpdate ends that.
+            if (-spawnTime + Time.time > LifeTime && !isSlowmotion)
             {
                 // Deactivation triggers OnDisable, which returns the bullet to the pool. The
                 // resets below still run before the coroutine stops, so reuse starts clean.

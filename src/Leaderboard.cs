@@ -44,6 +44,7 @@ public class Leaderboard : MonoBehaviour
 		    if (FindObjectsOfType(GetType()).Length > 1)
 		    {
 			    Destroy(gameObject);
+			    return;
 		    }
 		    //Only authenticate if its not authenticated
 		    if (PlayGamesPlatform.Instance.IsAuthenticated())
@@ -152,8 +153,12 @@ public class Leaderboard : MonoBehaviour
                    LeaderboardID, LeaderboardStart.TopScores,
                    5, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, (data) => {
 
-                    userScores[0].text = data.PlayerScore.formattedValue.ToString();
-                    userNames[0].text = data.PlayerScore.rank + ". " + Social.localUser.userName;
+                    // A player who has never posted a score has no PlayerScore, and slot 0 stays as it is.
+                    if (data.PlayerScore != null)
+                    {
+                        userScores[0].text = data.PlayerScore.formattedValue.ToString();
+                        userNames[0].text = data.PlayerScore.rank + ". " + Social.localUser.userName;
+                    }
                     images[0].texture = Social.localUser.image;
                     // list keeps user IDs in the same order as data.Scores, so LoadNames can match
                     // each user to a slot by index.
@@ -198,14 +203,15 @@ public class Leaderboard : MonoBehaviour
         Social.LoadUsers(list.ToArray(),(user) =>
                                      {
                                          Debug.Log("Obshi voncor anuma");
-                                         for (int i = 0; i <list.ToArray().Length; i++)
+                                         for (int j = 0; j < user.Length; j++)
                                          {
+                                             // Each returned user is matched to a slot by its
+                                             // index in list and ranked as index + 1, so the
+                                             // second user shows as "2. name".
+                                             int i = list.IndexOf(user[j].id);
                                              Debug.Log(i);
-                                             // Each returned user is matched to a slot by index
-                                             // and ranked as index + 1, so the second user shows
-                                             // as "2. name".
-                                             userNames[i + 1].text = (i + 1).ToString()+ ". " + user[i].userName;
-                                             images[i + 1].texture = user[i].image;
+                                             userNames[i + 1].text = (i + 1).ToString()+ ". " + user[j].userName;
+                                             images[i + 1].texture = user[j].image;
                                          }
                                      });
     }

@@ -22,7 +22,12 @@ public static class SDKExample
             Debug.Log("Initialized");
             ImmersvSDK.Ads.OnAdReady += () =>
             {
-                // Both flags are reset whenever a fresh ad becomes ready.
+                // A start that ShowAd left pending is made now. Both flags are reset whenever a
+                // fresh ad becomes ready.
+                if (shouldStartAd)
+                {
+                    ImmersvSDK.Ads.StartAd();
+                }
                 aper = false;
 
                 shouldStartAd = false;
@@ -32,7 +37,8 @@ public static class SDKExample
 			ImmersvSDK.Ads.OnAdComplete += result =>
 			{
 				
-					shouldStartAd = true;
+					// A shown ad ends any pending start, so the next ad is not started by itself.
+					shouldStartAd = false;
 				
                
 			};
@@ -68,12 +74,16 @@ public static class SDKExample
            
         }
 
-		ImmersvSDK.Ads.OnAdComplete += result =>
-		{
-			// aper is set to true after a shown ad completes, and a replacement ad is then loaded.
-			aper = true;
-            ImmersvSDK.Ads.LoadAd(PLACEMENT_ID);
-		};
+		// Subscribed once, however often ShowAd is called.
+		ImmersvSDK.Ads.OnAdComplete -= OnShownAdComplete;
+		ImmersvSDK.Ads.OnAdComplete += OnShownAdComplete;
+    }
+
+    static void OnShownAdComplete(bool result)
+    {
+        // aper is set to true after a shown ad completes, and a replacement ad is then loaded.
+        aper = true;
+        ImmersvSDK.Ads.LoadAd(PLACEMENT_ID);
     }
 
 

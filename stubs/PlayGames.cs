@@ -54,7 +54,7 @@ namespace GooglePlayGames
             callback(new LeaderboardScoreData
             {
                 Scores = ranked.Take(rowCount).ToArray(),
-                PlayerScore = ranked.FirstOrDefault(s => s.userID == localUser.id) ?? new Score { userID = localUser.id },
+                PlayerScore = ranked.FirstOrDefault(s => s.userID == localUser.id),
             });
         }
 

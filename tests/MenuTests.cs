@@ -18,6 +18,12 @@ public class MenuTests
         Engine.Run(0.5f);
         Assert.True(adEnded);
         Assert.Equal(1, Play.SceneIndex);
+
+        int ready = 0;
+        ImmersvSDK.Ads.OnAdReady += () => ready++;
+        SDKExample.ShowAd();
+        Engine.Run(0.1f);
+        Assert.Equal(1, ready);
     }
 
     [Fact]
@@ -34,6 +40,11 @@ public class MenuTests
         Assert.Equal(0, Play.SceneIndex);
         Engine.Run(0.4f);
         Assert.Equal(1, Play.SceneIndex);
+
+        ImmersvSDK.Ads.NoFill = false;
+        SDKExample.ShowAd();
+        Engine.Frame();
+        Assert.True(ImmersvSDK.Ads.IsLeavingForAd);
     }
 
     [Fact]

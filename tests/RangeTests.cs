@@ -122,6 +122,17 @@ public class RangeTests
         Engine.Run(7f);
         Assert.True(target == null);
         Assert.Equal(1f, Time.timeScale);
+
+        // Hit at about 2.5 s of the bullet's 3 s life: its slow motion still ends after it.
+        Play.Range();
+        Transform far = Player.Find("SlowMotionTarget").transform;
+        far.position = new Vector3(0f, 178f, 178f);
+        Player.LookAt(far.position);
+        Player.Click();
+        Engine.Run(4f);
+        Assert.Equal(0.1f, Time.timeScale);
+        Engine.Run(11f);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
