@@ -25,7 +25,7 @@ public class LoadingLevel : MonoBehaviour
         once = false;
         //Init
         SDKExample.PrepareSDK();
-        SDKExample.aper = false;
+        SDKExample.adCompleted = false;
     }
 
     void Update()
@@ -43,10 +43,10 @@ public class LoadingLevel : MonoBehaviour
                 }
 
                 // Clears the flag so one signal starts one load.
-                if (SDKExample.aper)
+                if (SDKExample.adCompleted)
                 {
-                    StartCoroutine("Aper");
-                    SDKExample.aper = false;
+                    StartCoroutine("LoadNextScene");
+                    SDKExample.adCompleted = false;
                 }
 
                 // A new Timer starts on every online frame. Each one loads SceneNumber after 12 s
@@ -56,7 +56,7 @@ public class LoadingLevel : MonoBehaviour
             else if (Application.internetReachability == NetworkReachability.NotReachable && !once)
             {
                 // When offline, once guards against starting the load on later frames.
-                StartCoroutine("Aper");
+                StartCoroutine("LoadNextScene");
                 once = true;
             }
         }
@@ -64,11 +64,11 @@ public class LoadingLevel : MonoBehaviour
         
      }
 
-    IEnumerator Aper()
+    IEnumerator LoadNextScene()
     {
 
         AsyncOperation asinc = SceneManager.LoadSceneAsync(SceneNumber);
-        SDKExample.aper = false;
+        SDKExample.adCompleted = false;
 
         // Stops pending timers from starting another load.
         timerContr = true;
@@ -83,7 +83,7 @@ public class LoadingLevel : MonoBehaviour
         //if video not opened open game
         if(!Immersv.ImmersvSDK.Ads.IsLeavingForAd && !timerContr)
         {
-            StartCoroutine("Aper");
+            StartCoroutine("LoadNextScene");
         }
 
     }

@@ -11,7 +11,7 @@ public static class SDKExample
     public const string APP_ID = "YOUR_APP_ID";
     public const string PLACEMENT_ID = "YOUR_PLACEMENT_ID"; 
 
-    public static bool aper;
+    public static bool adCompleted;
     public static bool shouldStartAd = false;
     public static void PrepareSDK()
     {
@@ -28,7 +28,7 @@ public static class SDKExample
                 {
                     ImmersvSDK.Ads.StartAd();
                 }
-                aper = false;
+                adCompleted = false;
 
                 shouldStartAd = false;
 
@@ -81,8 +81,8 @@ public static class SDKExample
 
     static void OnShownAdComplete(bool result)
     {
-        // aper is set to true after a shown ad completes, and a replacement ad is then loaded.
-        aper = true;
+        // adCompleted is set to true after a shown ad completes, and a replacement ad is then loaded.
+        adCompleted = true;
         ImmersvSDK.Ads.LoadAd(PLACEMENT_ID);
     }
 
