@@ -52,7 +52,7 @@ public class GunAvtomateShooting : MonoBehaviour
 
     bool _magazin = false;
     
-    int randAnimCount;
+    int randAnimIndex;
 
     Animation animHands;
 
@@ -133,13 +133,13 @@ public class GunAvtomateShooting : MonoBehaviour
         {
             // The same random index picks the hands clip, so HandsAnimations needs at least as
             // many entries as Animations.
-            randAnimCount = Random.Range(0, Animations.Length);
+            randAnimIndex = Random.Range(0, Animations.Length);
 
-            anim.Play(Animations[randAnimCount].name);
-            animHands.Play(HandsAnimations[randAnimCount].name);
+            anim.Play(Animations[randAnimIndex].name);
+            animHands.Play(HandsAnimations[randAnimIndex].name);
 
             // The next shot is blocked for the length of the chosen clip.
-            burstTime = Animations[randAnimCount].length;
+            burstTime = Animations[randAnimIndex].length;
 
             Fire();
 

@@ -25,7 +25,7 @@ public class Leaderboard : MonoBehaviour
 
     public GameObject Leaders, NoInternet;
 
-    private List<string> list = new List<string>();
+    private List<string> userIds = new List<string>();
 
 
 	private void Awake()
@@ -160,19 +160,19 @@ public class Leaderboard : MonoBehaviour
                         userNames[0].text = data.PlayerScore.rank + ". " + Social.localUser.userName;
                     }
                     images[0].texture = Social.localUser.image;
-                    // list keeps user IDs in the same order as data.Scores, so LoadNames can match
+                    // userIds keeps the IDs in the same order as data.Scores, so LoadNames can match
                     // each user to a slot by index.
-                    list.Clear();
+                    userIds.Clear();
                     // Both branches fill at most five rows and start LoadNames after the last one.
                     // With no scores returned, LoadNames never starts.
                     if (data.Scores.Length >= 5){
                         for (int i = 0; i <= 4; i++){
 
                             userScores[i+1].text = data.Scores[i].formattedValue.ToString();
-                            list.Add(data.Scores[i].userID);
+                            userIds.Add(data.Scores[i].userID);
 
                             // Shows the raw user ID until LoadNames replaces it.
-                            userNames[i+1].text = list[i];
+                            userNames[i+1].text = userIds[i];
                             if(i == 4)
                             {
                                 StartCoroutine("LoadNames");
@@ -184,9 +184,9 @@ public class Leaderboard : MonoBehaviour
                         for (int i = 0; i < data.Scores.Length; i++){
                             
                             userScores[i + 1].text = data.Scores[i].formattedValue.ToString();
-                            list.Add(data.Scores[i].userID);
+                            userIds.Add(data.Scores[i].userID);
 
-                            userNames[i+1].text = list[i];
+                            userNames[i+1].text = userIds[i];
                             if(i == data.Scores.Length - 1)
                             {
                                 StartCoroutine("LoadNames");
@@ -200,15 +200,15 @@ public class Leaderboard : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         Debug.Log("Obshi voncor anuma");
-        Social.LoadUsers(list.ToArray(),(user) =>
+        Social.LoadUsers(userIds.ToArray(),(user) =>
                                      {
                                          Debug.Log("Obshi voncor anuma");
                                          for (int j = 0; j < user.Length; j++)
                                          {
                                              // Each returned user is matched to a slot by its
-                                             // index in list and ranked as index + 1, so the
+                                             // index in userIds and ranked as index + 1, so the
                                              // second user shows as "2. name".
-                                             int i = list.IndexOf(user[j].id);
+                                             int i = userIds.IndexOf(user[j].id);
                                              Debug.Log(i);
                                              userNames[i + 1].text = (i + 1).ToString()+ ". " + user[j].userName;
                                              images[i + 1].texture = user[j].image;
