@@ -41,9 +41,7 @@ public class BulletPool : MonoBehaviour
             return reusableBullet;
         }
 
-        BulletScript newBullet = Instantiate(_bullet);
-
-        return newBullet;
+        return Instantiate(_bullet);
     }
 
     public void Consume(BulletScript bullet)

@@ -135,7 +135,7 @@ public class BulletScript : MonoBehaviour
                 isPushed = true;
                 // Subtracting normal * -0.0005 moves the effect 0.0005 units outward along the
                 // normal, so it sits just in front of the surface.
-                dustparticle = Instantiate(DustParticle, Hit.point - Hit.normal * -0.0005f, Hit.transform.rotation) as Transform;
+                dustparticle = Instantiate(DustParticle, Hit.point - Hit.normal * -0.0005f, Hit.transform.rotation);
                 Destroy(dustparticle.gameObject, 2f);
                 
             }
@@ -144,12 +144,12 @@ public class BulletScript : MonoBehaviour
             if (Hit.collider.material.staticFriction == .2f && isPushed == false)
             {
                 isPushed = true;
-                metalhitGO = Instantiate(metalHit, Hit.point - Hit.normal * -0.0005f, rotation) as Transform;
+                metalhitGO = Instantiate(metalHit, Hit.point - Hit.normal * -0.0005f, rotation);
                 // Parenting makes the hole follow the hit object until its lifetime ends.
                 metalhitGO.parent = Hit.transform;
                 Destroy(metalhitGO.gameObject, Bulet_Hole_Life_Time);
 
-                Transform sparksmetal = Instantiate(Metal_Sparks, Hit.point - Hit.normal * -0.0005f, rotation) as Transform;
+                Transform sparksmetal = Instantiate(Metal_Sparks, Hit.point - Hit.normal * -0.0005f, rotation);
                 Destroy(sparksmetal.gameObject, .5f);
                 audioSource.PlayOneShot(MetalAudio[Random.Range(0, MetalAudio.Length)]);
                 // Menu targets add to MenuScore only while _menuScore, read once in Start, is
@@ -169,11 +169,11 @@ public class BulletScript : MonoBehaviour
             if (Hit.collider.material.staticFriction == .3f && isPushed == false)
             {
                 isPushed = true;
-                treehitGO = Instantiate(treeHit, Hit.point - Hit.normal * -0.0005f, rotation) as Transform;
+                treehitGO = Instantiate(treeHit, Hit.point - Hit.normal * -0.0005f, rotation);
                 treehitGO.parent = Hit.transform;
                 Destroy(treehitGO.gameObject, Bulet_Hole_Life_Time);
                 
-                Transform sparkstree = Instantiate(Tree_Sparks, Hit.point - Hit.normal * -0.0005f, rotation) as Transform;
+                Transform sparkstree = Instantiate(Tree_Sparks, Hit.point - Hit.normal * -0.0005f, rotation);
                 Destroy(sparkstree.gameObject, .8f);
                 audioSource.PlayOneShot(TreeAudio[Random.Range(0, TreeAudio.Length)]);
             }
@@ -184,7 +184,7 @@ public class BulletScript : MonoBehaviour
                 isPushed = true;
                 if (Hit.transform.tag == "Glass")
                 {
-                    glasshitGO = Instantiate(GlassHit, Hit.point - Hit.normal * -0.0005f, rotation) as Transform;
+                    glasshitGO = Instantiate(GlassHit, Hit.point - Hit.normal * -0.0005f, rotation);
                     glasshitGO.parent = Hit.transform;
                     // Glass holes last 30 seconds longer than other holes.
                     Destroy(glasshitGO.gameObject, Bulet_Hole_Life_Time + 30f);
@@ -253,7 +253,7 @@ public class BulletScript : MonoBehaviour
                 }
 
                 
-                Transform sparksglass = Instantiate(Glass_Sparks, Hit.point - Hit.normal * -0.0005f, rotation) as Transform;
+                Transform sparksglass = Instantiate(Glass_Sparks, Hit.point - Hit.normal * -0.0005f, rotation);
                 Destroy(sparksglass.gameObject, 1f);
                 audioSource.PlayOneShot(GlassAudio[Random.Range(0, GlassAudio.Length)]);
             }

@@ -212,7 +212,7 @@ public class GunAvtomateShooting : MonoBehaviour
         {
             audioSource.PlayOneShot(ReloadNoise[Random.Range(0, ReloadNoise.Length)]);
             AKSMagazin.GetComponent<MeshRenderer>().enabled = false;
-            GameObject ObjMagazin = (GameObject)Instantiate(MagazinPrefab, MagazinSpawnPoint.transform.position, MagazinSpawnPoint.transform.rotation);
+            GameObject ObjMagazin = Instantiate(MagazinPrefab, MagazinSpawnPoint.transform.position, MagazinSpawnPoint.transform.rotation);
             Destroy(ObjMagazin, 1);
 
             Magazin.GetComponent<MeshRenderer>().enabled = true;

@@ -156,7 +156,7 @@ public class Leaderboard : MonoBehaviour
                     // A player who has never posted a score has no PlayerScore, and slot 0 stays as it is.
                     if (data.PlayerScore != null)
                     {
-                        userScores[0].text = data.PlayerScore.formattedValue.ToString();
+                        userScores[0].text = data.PlayerScore.formattedValue;
                         userNames[0].text = data.PlayerScore.rank + ". " + Social.localUser.userName;
                     }
                     images[0].texture = Social.localUser.image;
@@ -168,7 +168,7 @@ public class Leaderboard : MonoBehaviour
                     if (data.Scores.Length >= 5){
                         for (int i = 0; i <= 4; i++){
 
-                            userScores[i+1].text = data.Scores[i].formattedValue.ToString();
+                            userScores[i+1].text = data.Scores[i].formattedValue;
                             userIds.Add(data.Scores[i].userID);
 
                             // Shows the raw user ID until LoadNames replaces it.
@@ -183,7 +183,7 @@ public class Leaderboard : MonoBehaviour
                     else{ 
                         for (int i = 0; i < data.Scores.Length; i++){
                             
-                            userScores[i + 1].text = data.Scores[i].formattedValue.ToString();
+                            userScores[i + 1].text = data.Scores[i].formattedValue;
                             userIds.Add(data.Scores[i].userID);
 
                             userNames[i+1].text = userIds[i];

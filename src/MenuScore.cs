@@ -45,8 +45,7 @@ public class MenuScore : MonoBehaviour {
         }
         
 
-        int _menuScore = PlayerPrefs.GetInt("scorePref");
-        ScoreCount.text = "Your High Score " + _menuScore;
+        ScoreCount.text = "Your High Score " + PlayerPrefs.GetInt("scorePref");
 	}
 	
 	// Update is called once per frame
